@@ -16,6 +16,7 @@ namespace UnityEngine {
 			doomed.Clear();
 			screen.Clear();
 			Input.held.Clear();
+			Physics.contacts.Clear();
 			click = null;
 			Time.time = 0;
 		}
@@ -28,6 +29,7 @@ namespace UnityEngine {
 				Send(s, "Start");
 			}
 			Send(scripts, "FixedUpdate");
+			Physics.Step();
 			Send(scripts, "Update");
 			screen.Clear();
 			Send(scripts, "OnGUI");

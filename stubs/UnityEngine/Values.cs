@@ -12,6 +12,20 @@ namespace UnityEngine {
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
+
+		public float this[int i] {
+			get => i == 0 ? x : i == 1 ? y : z;
+			set {
+				if (i == 0) {
+					x = value;
+				} else if (i == 1) {
+					y = value;
+				} else {
+					z = value;
+				}
+			}
+		}
 	}
 
 	public struct Quaternion {
