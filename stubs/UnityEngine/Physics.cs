@@ -15,7 +15,9 @@ namespace UnityEngine {
 				}
 				body.transform.position += body.velocity * 0.02f;
 			}
-			Collider[] colliders = Object.FindObjectsOfType<Collider>();
+			// Solid colliders without a Rigidbody come first, so that a body is pushed out of them before
+			// it meets the others: one that rests on a block is not inside a trigger in the same cell.
+			Collider[] colliders = Object.FindObjectsOfType<Collider>().OrderBy(c => c.isTrigger || c.rigidbody != null).ToArray();
 			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++) {
 				Collider a = colliders[i];
