@@ -19,10 +19,14 @@ public class GameTests {
 		Engine.Frame();
 	}
 
-	// From the title into level 1, until the player has landed on the left bar.
+	// From the title into level 1, until the player has landed on the left bar. The spawners wait
+	// long, so that no random ball meets the player.
 	static MainGame Play() {
 		MainGame mg = Scene.Build();
 		Wait(1);
+		foreach (Spawner s in mg.spawn) {
+			s.jitter = 1000;
+		}
 		Click("play");
 		Click("Ok");
 		Wait(80);
@@ -74,6 +78,7 @@ public class GameTests {
 		Assert.Equal(new Vector3(3, -3, 0), mg.rbar.position);
 		Assert.Equal(-3, mg.pl.transform.position.x);
 		Assert.Equal(-2, mg.pl.transform.position.y, 0.01);
+		Assert.Equal(0, mg.pl.rigidbody.velocity.y);
 	}
 
 	[Fact]
@@ -100,6 +105,8 @@ public class GameTests {
 		Input.held.Add("d");
 		Wait(19);
 		Assert.Equal(1, block.life);
+		Assert.Equal(0.05, block.renderer.material.color.a, 0.001);
+		Assert.Equal(1, mg.map[1, 1].renderer.material.color.a);
 		Wait(1);
 		Assert.True(block == null);
 

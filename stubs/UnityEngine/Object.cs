@@ -32,9 +32,6 @@ namespace UnityEngine {
 				if (part is Renderer r) {
 					r.material = new Material { color = r.material.color };
 				}
-				if (part is MonoBehaviour m) {
-					m.started = false;
-				}
 				copy.components.Add(part);
 			}
 			copy.transform.position = position;
