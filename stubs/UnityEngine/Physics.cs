@@ -48,7 +48,8 @@ namespace UnityEngine {
 						a.transform.position[axis] += b.transform.position[axis] > a.transform.position[axis] ? -least : least;
 						body.velocity[axis] = 0;
 					}
-					if (touching.Add((a, b)) && !contacts.Contains((a, b))) {
+					touching.Add((a, b));
+					if (!contacts.Contains((a, b))) {
 						Tell(a, b);
 						Tell(b, a);
 					}
