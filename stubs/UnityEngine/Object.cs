@@ -23,7 +23,7 @@ namespace UnityEngine {
 		// Copies the original's whole GameObject into the scene and returns the copy's part of the
 		// original's type; each copy's renderer gets a material of its own.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject from = original as GameObject ?? ((Component)original).gameObject;
+			GameObject from = ((Component)original).gameObject;
 			GameObject copy = new GameObject { tag = from.tag };
 			copy.components.Clear();
 			foreach (Component c in from.components) {
@@ -36,7 +36,7 @@ namespace UnityEngine {
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return original is GameObject ? copy : copy.components[from.components.IndexOf((Component)original)];
+			return copy.components[from.components.IndexOf((Component)original)];
 		}
 
 		// Takes effect at the end of the frame.
