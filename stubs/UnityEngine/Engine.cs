@@ -43,9 +43,7 @@ namespace UnityEngine {
 
 		static void Send(List<MonoBehaviour> scripts, string method) {
 			foreach (MonoBehaviour s in scripts) {
-				if (s.gameObject.activeSelf) {
-					Send(s, method);
-				}
+				Send(s, method);
 			}
 		}
 
