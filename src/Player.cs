@@ -51,8 +51,8 @@ public class Player : MonoBehaviour {
 			speedy = (inputx * speed);
 			transform.position += new Vector3(speedy, 0, 0);
 			
-			// Zeroes the rotation each frame to keep the player upright.
-			transform.rotation = new Quaternion(0f,0f,0f,0f);
+			// Resets the rotation each frame to keep the player upright.
+			transform.rotation = Quaternion.identity;
 			
 			} else {
 				

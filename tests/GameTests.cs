@@ -87,6 +87,7 @@ public class GameTests {
 		Input.held.Add("d");
 		Wait(20);
 		Assert.Equal(-3, mg.pl.transform.position.x, 0.06);
+		Assert.Equal(Quaternion.identity, mg.pl.transform.rotation);
 		mg.pl.transform.position = new Vector3(-2, 2, 0);
 		Wait(10);
 		Assert.Equal(-1.5, mg.pl.transform.position.x, 0.06);
