@@ -9,7 +9,7 @@ public static class Scene {
 		MainGame mg = Make("Untagged", false, typeof(MainGame), typeof(AudioSource)).GetComponent<MainGame>();
 		mg.sfx = mg.GetComponent<AudioSource>();
 		mg.sfxD = Make("Untagged", false, typeof(AudioSource)).GetComponent<AudioSource>();
-		mg.sounds = new AudioClip[] { new AudioClip { name = "cartridge" }, new AudioClip { name = "hit" }, new AudioClip { name = "dig" } };
+		mg.sounds = new AudioClip[] { new AudioClip { name = "cartridge", length = 0.5f }, new AudioClip { name = "hit", length = 0.5f }, new AudioClip { name = "dig", length = 0.5f } };
 		mg.background = mg.winbackground = mg.foreground = new Texture2D();
 		mg.titleStyle = mg.noticeStyle = new GUIStyle();
 		

@@ -238,7 +238,9 @@ public class MainGame : MonoBehaviour {
 		
 		case gamestates.play: {
 			if (digging) {
-				sfxD.PlayOneShot(sounds[2]);
+				if (!sfxD.isPlaying) {
+					sfxD.PlayOneShot(sounds[2]);
+				}
 				GUI.Label(new Rect(60, 0, 100, 50), "Digging", titleStyle);
 			}
 			break;

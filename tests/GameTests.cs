@@ -88,6 +88,8 @@ public class GameTests {
 		Wait(20);
 		Assert.Equal(-3, mg.pl.transform.position.x, 0.06);
 		Assert.Equal(Quaternion.identity, mg.pl.transform.rotation);
+		// The dig sound of the walk so far, half a second long, starts once.
+		Assert.Equal(1, mg.sfxD.plays);
 		mg.pl.transform.position = new Vector3(-2, 2, 0);
 		Wait(10);
 		Assert.Equal(-1.5, mg.pl.transform.position.x, 0.06);

@@ -129,16 +129,23 @@ namespace UnityEngine {
 	public class ParticleSystem : Component {
 	}
 
-	// Keeps the name of the clip that it played last.
+	// Keeps the name of the clip that it played last and how many it started; a clip plays for its length.
 	public class AudioSource : Component {
 		public string played;
+		public int plays;
+		float end;
+
+		public bool isPlaying => Time.time < end;
 
 		public void PlayOneShot(AudioClip clip) {
 			played = clip.name;
+			plays++;
+			end = System.Math.Max(end, Time.time + clip.length);
 		}
 	}
 
 	public class AudioClip : Object {
+		public float length;
 	}
 
 	public class Texture2D : Object {
