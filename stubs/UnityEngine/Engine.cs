@@ -23,7 +23,7 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			Time.time += 0.02f;
-			List<MonoBehaviour> scripts = scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			MonoBehaviour[] scripts = Object.FindObjectsOfType<MonoBehaviour>();
 			foreach (MonoBehaviour s in scripts.Where(s => !s.started)) {
 				s.started = true;
 				Send(s, "Start");
@@ -41,7 +41,7 @@ namespace UnityEngine {
 			doomed.Clear();
 		}
 
-		static void Send(List<MonoBehaviour> scripts, string method) {
+		static void Send(MonoBehaviour[] scripts, string method) {
 			foreach (MonoBehaviour s in scripts) {
 				Send(s, method);
 			}
