@@ -78,7 +78,7 @@ public class MainGame : MonoBehaviour {
 
 			for (int j = 0; j < gridY; j++) {
 				
-				p =  Instantiate(db, new Vector3(i-gridX/2, 2 + (j-gridY), 0), Quaternion.identity) as Transform;
+				Instantiate(db, new Vector3(i-gridX/2, 2 + (j-gridY), 0), Quaternion.identity);
 				
 			}
 		}
