@@ -36,20 +36,12 @@ public class Player : MonoBehaviour {
 				mg.digging = true;
 			}
 			
-			float speedy;
-			
-			
-			
-			speedy = (inputy * speed);
-			
 			// Only upward vertical input moves directly; downward motion is left to gravity.
 			if (inputy > 0) {
-				transform.position += new Vector3(0, speedy, 0);	
+				transform.position += new Vector3(0, inputy * speed, 0);	
 			}
 			
-			
-			speedy = (inputx * speed);
-			transform.position += new Vector3(speedy, 0, 0);
+			transform.position += new Vector3(inputx * speed, 0, 0);
 			
 			// Resets the rotation each frame to keep the player upright.
 			transform.rotation = Quaternion.identity;
