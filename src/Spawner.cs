@@ -23,12 +23,12 @@ public class Spawner : MonoBehaviour {
 			startTime = Time.time;
 			return;
 		}
-		if (startTime + (jitter) < Time.time) {
+		if (startTime + jitter < Time.time) {
 			startTime = Time.time;
-			// sd grows with Level: Level 1 gives up to about 115, so roughly 61% of ticks spawn;
-			// higher levels spawn less often.
-			float sd = Random.Range(0f,(Mathf.Log(MG.Level*10) / 2)) * 100;
-			if (sd < 70) {
+			// spawnRoll's range grows with Level: Level 1 gives up to about 115, so roughly 61% of ticks
+			// spawn; higher levels spawn less often.
+			float spawnRoll = Random.Range(0f,(Mathf.Log(MG.Level*10) / 2)) * 100;
+			if (spawnRoll < 70) {
 				Transform p;
 				// Dirt ball chance is 2 in (3 + Level/2); Level 1 gives 2/3, Level 10 gives 2/8.
 				if (Random.Range(0, 3+MG.Level/2) <= 1) {
