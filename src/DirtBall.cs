@@ -34,7 +34,6 @@ public class DirtBall : MonoBehaviour {
 			
 			Destroy(gameObject);
 		}
-		;
 		
 	}
 	
